@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Specialized;
+
+namespace Jalrivio.BackBone.Filters {
+	/// <summary>
+	/// Writes into and returns the same collection it is given.
+	/// </summary>
+	public class ImageFilter : IFilter {
+		public NameValueCollection Filter(NameValueCollection input) {
+			// Only file objects are changed; others pass through as given.
+			if(input["objecttype"] != "file") return input;
+			string file = input["drivelabel"] + ":" + input["directory"] + "\\" + input["filename"];
+			input["width"] = "0";
+			input["height"] = "0";
+			input["mediatype"] = "image";
+			return input;
+		}
+
+		/// <summary>
+		/// Each value is "type;description".
+		/// </summary>
+		public NameValueCollection GetSchema() {
+			NameValueCollection s = new NameValueCollection();
+			s["width"] = "int;Width of the image in pixels";
+			s["height"] = "int;Height of the image in pixels";
+			s["mediatype"] = "string;Type of the retrieved media";
+			return s;
+		}
+
+		/// <summary>
+		/// The parameter is ignored.
+		/// </summary>
+		public ImageFilter(string param) { }
+	}
+}

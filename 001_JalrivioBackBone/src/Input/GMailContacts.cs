@@ -1,0 +1,101 @@
+using System;
+using System.Text;
+using System.Collections.Specialized;
+using System.Web;
+using System.Net;
+using System.Reflection;
+
+namespace Jalrivio.BackBone.Input {
+    /// <summary>
+    /// Early helper that logs in to the mail service and fetches the contact feed.
+    /// </summary>
+    public class GMailContacts {
+
+        string authURL = "https://www.google.com/accounts/ClientLogin";
+        string cfeedURL = "https://www.google.com/m8/feeds/contacts/default/full";
+
+        /// <summary>
+        /// Produces "product-company-version", with "Unknown" for any attribute the assembly lacks.
+        /// </summary>
+        string GetAppIdentifier() {
+
+            object[] assattrs = Assembly.GetExecutingAssembly().GetCustomAttributes(false);
+
+            string[] appid = new string[]{"Unknown","-","Unknown","-","Unknown"};
+
+            foreach (object attr in assattrs) {
+
+                if (attr is AssemblyProductAttribute) {
+                    var p = (AssemblyProductAttribute)attr;
+                    appid[0] = p.Product;
+                }
+                else if (attr is AssemblyCompanyAttribute) {
+                    var p = (AssemblyCompanyAttribute)attr;
+                    appid[2] = p.Company;
+                }
+                else if (attr is AssemblyFileVersionAttribute) {
+                    var p = (AssemblyFileVersionAttribute)attr;
+                    appid[4] = p.Version;
+                }
+            }
+
+
+            return String.Concat(appid);
+        }
+
+        string ClientLogin(string email, string password) {
+
+            WebClient wc = new WebClient();
+
+            NameValueCollection nvc = new NameValueCollection();
+            nvc["accountType"] = "HOSTED_OR_GOOGLE";
+            nvc["Email"] = email;
+            nvc["Passwd"] = password;
+            nvc["service"] = "cp";
+            nvc["source"] = this.GetAppIdentifier();
+
+            string nv = nvc["source"];
+
+            byte[] response = wc.UploadValues(authURL, "POST", nvc);
+
+            string resstr = Encoding.ASCII.GetString(response);
+
+            // An empty separator array splits on whitespace, so each "key=value" line of the reply
+            // becomes one part.
+            string[] parts = resstr.Split(new char[] { });
+
+            foreach (string s in parts) {
+
+                var kvals = s.Split(new string[] { "=" }, StringSplitOptions.None);
+
+                // The value after the first "=" of the Auth line is the token.
+                if (kvals[0] == "Auth") {                    
+                    return kvals[1];
+                }
+            }
+
+            // Null means no Auth line came back; GetContacts turns that into an exception.
+            return null;
+        }
+
+        public NameValueCollection[] GetContacts(string email, string password) {
+
+            NameValueCollection toret = new NameValueCollection();
+
+            string auth = ClientLogin(email,password);              
+
+            if (auth == null)
+                throw new Exception("Invalid login");
+
+            WebClient wc = new WebClient();
+
+            // The token from ClientLogin is sent as a header on the feed request.
+            wc.Headers.Add("Authorization: GoogleLogin auth=" + auth);
+            
+            string result = wc.DownloadString(cfeedURL);           
+
+            return null;
+        }
+    }
+
+}
