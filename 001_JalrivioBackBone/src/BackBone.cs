@@ -9,7 +9,6 @@ using Jalrivio.BackBone.Utils;
 using Jalrivio.BackBone.Managers;
 using Jalrivio.BackBone.Search;
 using Jalrivio.BackBone.Input;
-using Jalrivio.BackBone.Enhancements;
 using Jalrivio.BackBone.Filters;
 
 namespace Jalrivio.BackBone
@@ -216,13 +215,13 @@ namespace Jalrivio.BackBone
             if(updateView != null)updateView.BeginInvoke(null, null);
 
             // retrieveRunning is still true only when the queue ran empty or the cycle limit was
-            // reached; StopRetrieve clears it to pause. It is reset here before the status call,
-            // so the status passed is always Finished.
+            // reached; StopRetrieve clears it to pause. The status is picked before the reset.
             String istr = retrieveRunning ? "finished" : "paused";
+            IndexStatus istatus = retrieveRunning ? IndexStatus.Finished : IndexStatus.Paused;
             retrieveRunning = false;
 
             statusManager.UpdateStatus( "Index process " + istr + " @ " + DateTime.Now.ToString() + "...",
-                StatusMessageLevel.Message, retrieveRunning ? IndexStatus.Paused : IndexStatus.Finished );
+                StatusMessageLevel.Message, istatus );
 
         }
 

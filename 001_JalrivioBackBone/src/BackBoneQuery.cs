@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -93,6 +94,36 @@ namespace Jalrivio.BackBone
 
             Profiler.FinishProc();
             return ret;
+        }
+
+        /// <summary>
+        /// GetSchema with one more key per property, "sample": one stored value of it, empty when
+        /// none is stored.
+        /// </summary>
+        public Dictionary<string, NameValueCollection> GetSchemaWithSamples()
+        {
+            Dictionary<string, NameValueCollection> ret = GetSchema();
+            foreach (string property in ret.Keys)
+            {
+                NameValueCollection[] rows = new NameValueCollection[0];
+                // The property name goes into the SQL, so it must first pass IsPlainIdentifier.
+                if (IsPlainIdentifier(property))
+                    rows = backdbConnector.GetTable("select " + property + " from md_objects where " + property + " is not null and " + property + " <> '' limit 1");
+                ret[property]["sample"] = rows.Length > 0 ? rows[0][property] : "";
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// The newest filedate among stored objects; DateTime.MinValue when there is none.
+        /// </summary>
+        public DateTime GetLastModification()
+        {
+            NameValueCollection[] rows = backdbConnector.GetTable("select max(filedate) as lastmod from md_objects");
+            long ticks = 0;
+            if (rows.Length == 0 || !long.TryParse(rows[0]["lastmod"], out ticks))
+                return DateTime.MinValue;
+            return new DateTime(ticks);
         }
 
         public void Close()

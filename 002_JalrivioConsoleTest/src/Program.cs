@@ -21,12 +21,6 @@ namespace Jalrivio.ConsoleTest
         
         static void Main(string[] args)
         {
-            // Exits with code 0 before anything else runs, so everything below is never reached
-            // and the tool does nothing.
-            Environment.Exit(0);
-            // Overwrites any command-line arguments with a fixed folder, so the usage check below
-            // can never fail.
-            args = new string[] { "d:\\music" };
             if (args.Length < 1)
             {
                 Console.WriteLine("usage: consoletest <directory to index>");

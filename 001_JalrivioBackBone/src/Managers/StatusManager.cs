@@ -1,13 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Jalrivio.BackBone.Properties;
 
 using Jalrivio.BackBone.Utils;
 
 namespace Jalrivio.BackBone.Managers
 {
+    /// <summary>
+    /// Fans each status message out to every registered displayer; the log file writer is always
+    /// registered first.
+    /// </summary>
     public class StatusManager
     {
         private string logFile = null;
+        private List<UpdateStatus> statusEvents = new List<UpdateStatus>();
 
         /// <summary>
         /// The previous log file is deleted on construction, so each run starts a fresh log; a
@@ -24,28 +31,47 @@ namespace Jalrivio.BackBone.Managers
                 }
                 catch (Exception) { }
             }
+            statusEvents.Add(new UpdateStatus(LogWriter));
         }
 
         public void UpdateStatus(string message, StatusMessageLevel level, IndexStatus status)
         {
-            if (logFile != null)
+            foreach (UpdateStatus ev in statusEvents)
             {
-                try
-                {
-                    // The file is reopened in append mode for every message, so nothing stays
-                    // locked between calls; any I/O failure is swallowed and the message still
-                    // reaches Logger.
-                    using (FileStream f = new FileStream(logFile, FileMode.Append, FileAccess.Write))
-                    {
-                        StreamWriter sw = new StreamWriter(f);
-                        sw.WriteLine(level.ToString() + ": " + message);
-                        sw.Close();
-                    }
-                }
-                catch (Exception) { }
+                // BeginInvoke runs each handler asynchronously and EndInvoke is never called, so
+                // handlers can run out of order and on other threads, and their exceptions are not
+                // seen here.
+                ev.BeginInvoke(message, level, status, null, null);
             }
 
             Logger.Write(level.ToString() + ": " + message);
+        }
+
+        public void AddStatusDisplayer(UpdateStatus callback)
+        {
+            statusEvents.Add(callback);
+        }
+
+        public void RemoveStatusDisplayer(UpdateStatus callback)
+        {
+            // Removing a callback that was never added does nothing.
+            if (statusEvents.Contains(callback))
+                statusEvents.Remove(callback);
+        }
+
+        private void LogWriter(string statusString, StatusMessageLevel statusMessageLevel, IndexStatus indexStatus)
+        {
+            string data = "";
+            switch (statusMessageLevel)
+            {
+                case StatusMessageLevel.Error: data = "[err]"; break;
+                case StatusMessageLevel.Message: data = "[msg]"; break;
+                case StatusMessageLevel.Warning: data = "[wrn]"; break;
+            }
+            data += " " + statusString + Environment.NewLine;
+            // The file is opened and closed for every message, so nothing is held open between
+            // calls.
+            File.AppendAllText(logFile, data);
         }
     }
 }

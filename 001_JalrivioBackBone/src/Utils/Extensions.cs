@@ -13,7 +13,7 @@ namespace Jalrivio.BackBone.Utils
         /// </summary>
         /// <param name="ts">Input TimeSpan.</param>
         /// <returns>Human readable output.</returns>
-        public static string HumanReadableTimeSpan(TimeSpan ts)
+        public static string HumanReadableTimeSpan(this TimeSpan ts)
         {
             string result = "";
             bool comma = false;
@@ -44,7 +44,7 @@ namespace Jalrivio.BackBone.Utils
             return result;
         }
 
-        public static string HumanReadableNameValueCollection(NameValueCollection nvc)
+        public static string HumanReadableNameValueCollection(this NameValueCollection nvc)
         {
             StringBuilder sb = new StringBuilder();
             // Multi-valued keys show as the comma-joined string NameValueCollection returns.

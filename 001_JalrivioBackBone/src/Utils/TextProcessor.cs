@@ -7,7 +7,7 @@ namespace Jalrivio.BackBone.Utils
     /// Splits query-like strings on operator characters and reads double-quoted strings with
     /// backslash escapes.
     /// </summary>
-    public class TextProcessor
+    public static class TextProcessor
     {
         // reads to the end of string "..." 
         // handles escapes  "\"
@@ -103,7 +103,7 @@ namespace Jalrivio.BackBone.Utils
         /// Reverses ReadEscapedString: backslashes are doubled before quotes are escaped, otherwise
         /// the added backslashes would be doubled too.
         /// </summary>
-        public static string EscapeString(string s)
+        public static string EscapeString(this string s)
         {
             s = s.Replace(@"\", @"\\");
             s = s.Replace("\"", @"\""");
