@@ -270,9 +270,8 @@ namespace Jalrivio.BackBone
             if (indexingThread == null)
                 return false;
 
-            // Running alone is not enough, because the loop's Sleep calls put the thread in
-            // WaitSleepJoin; the check can therefore read false during those pauses.
-            return indexingThread.ThreadState == System.Threading.ThreadState.Running && retrieveRunning;
+            // IsAlive also holds while the loop's Sleep calls put the thread in WaitSleepJoin.
+            return indexingThread.IsAlive && retrieveRunning;
         }
 
         public void ShutDown()

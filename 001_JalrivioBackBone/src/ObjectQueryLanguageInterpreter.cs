@@ -148,8 +148,9 @@ namespace Jalrivio.BackBone {
 
             int qnumber = 0;
 
-            // Create the SQL query using ResolvedFilters                 
-            StringBuilder query = new StringBuilder("select * from md_objects ");
+            // Create the SQL query using ResolvedFilters; only the object's columns are selected,
+            // so the search index's own id does not replace the object's.
+            StringBuilder query = new StringBuilder("select md_objects.* from md_objects ");
                        
             if (searchQuery != "") {
                 query.Append("join md_searchindex on md_searchindex.objectID = md_objects.id ");

@@ -61,3 +61,104 @@ namespace Jalrivio.Tests
         }
     }
 }
+
+namespace Jalrivio.Tests
+{
+    using System.Collections.Generic;
+    using System.Collections.Specialized;
+    using System.Threading;
+    using Jalrivio.BackBone;
+    using Jalrivio.BackBone.Managers;
+    using Jalrivio.BackBone.Search;
+
+    /// <summary>
+    /// A setup in a scratch folder: the config file in the real format, and its object store.
+    /// </summary>
+    class Setup
+    {
+        public string Dir = TestSupport.NewTempDir();
+        public string ConfigFile;
+        public List<string> Messages = new List<string>();
+
+        public Setup(string dataSources = "", string filters = "")
+        {
+            ConfigFile = Dir + "config.xml";
+            File.WriteAllText(ConfigFile, "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\n<Config>\n" +
+                "<AppData directory=\"" + Dir + "\" />\n" + dataSources +
+                "<Input type=\"Jalrivio.BackBone.Input.FileSystemInput\" enabled=\"True\" />\n" + filters + "</Config>\n");
+        }
+
+        public const string ImageFilter = "<Filter type=\"Jalrivio.BackBone.Filters.ImageFilter\" selector=\"extension=jpg\" param=\"\" />\n";
+        public const string MusicFilter = "<Filter type=\"Jalrivio.BackBone.Filters.PythonFilter\" selector=\"extension=mp3\" param=\"musicfilter.py\" />\n";
+
+        public static string Source(string folder, bool enabled = true)
+        {
+            return "<DataSource type=\"Jalrivio.BackBone.Input.FileSystemDataSource\" datasourcestring=\"" + folder +
+                "\" scaninterval=\"72000000000\" lastscan=\"0\" enabled=\"" + enabled + "\" />\n";
+        }
+
+        public ConfigurationManager Config()
+        {
+            return new ConfigurationManager(ConfigFile);
+        }
+
+        /// <summary>
+        /// A BackBone whose status messages are collected here too.
+        /// </summary>
+        public Jalrivio.BackBone.BackBone StartBackBone()
+        {
+            Jalrivio.BackBone.BackBone backbone = new Jalrivio.BackBone.BackBone(Config());
+            backbone.statusManager.AddStatusDisplayer(delegate(string s, StatusMessageLevel l, IndexStatus i)
+            {
+                lock (Messages) Messages.Add(l + " " + i + " " + s);
+            });
+            return backbone;
+        }
+
+        /// <summary>
+        /// Status messages arrive asynchronously: waits for one that starts with the text.
+        /// </summary>
+        public void WaitForMessage(string start, int count = 1)
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                lock (Messages)
+                    if (Messages.FindAll(m => m.StartsWith(start)).Count >= count)
+                        return;
+                Thread.Sleep(50);
+            }
+            Assert.True(false, "no status message \"" + start + "\" in: " + string.Join(" | ", Messages.ToArray()));
+        }
+
+        /// <summary>
+        /// Creates the object store of this setup through BackBone and fills it with the objects,
+        /// each indexed like the indexing run does; returns their ids.
+        /// </summary>
+        public int[] Store(params NameValueCollection[] objects)
+        {
+            new Jalrivio.BackBone.BackBone(Config()).ShutDown();
+            BackDBConnector db = new BackDBConnector(Dir + "backbone.sqlite");
+            IndexBuilder indexBuilder = new IndexBuilder(db);
+            List<int> ids = new List<int>();
+            db.BeginTransaction();
+            foreach (NameValueCollection obj in objects)
+            {
+                int id = db.Insert("md_objects", obj);
+                obj["id"] = id.ToString();
+                indexBuilder.IndexProperties(obj);
+                ids.Add(id);
+            }
+            db.CommitTransaction();
+            db.Close();
+            return ids.ToArray();
+        }
+
+        public static NameValueCollection Obj(params string[] keysAndValues)
+        {
+            NameValueCollection obj = new NameValueCollection();
+            for (int i = 0; i < keysAndValues.Length; i += 2)
+                obj[keysAndValues[i]] = keysAndValues[i + 1];
+            return obj;
+        }
+    }
+}

@@ -1,5 +1,7 @@
 using System;
 using System.Text;
+using System.Xml;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Web;
 using System.Net;
@@ -11,8 +13,11 @@ namespace Jalrivio.BackBone.Input {
     /// </summary>
     public class GMailContacts {
 
-        string authURL = "https://www.google.com/accounts/ClientLogin";
-        string cfeedURL = "https://www.google.com/m8/feeds/contacts/default/full";
+        // The service addresses come from the settings GMailAuthURL and GMailContactsFeedURL of
+        // the running program's .config, read once: under Mono the settings can read empty after
+        // the first web request.
+        static string authURL = System.Configuration.ConfigurationManager.AppSettings["GMailAuthURL"] ?? "https://www.google.com/accounts/ClientLogin";
+        static string cfeedURL = System.Configuration.ConfigurationManager.AppSettings["GMailContactsFeedURL"] ?? "https://www.google.com/m8/feeds/contacts/default/full";
 
         /// <summary>
         /// Produces "product-company-version", with "Unknown" for any attribute the assembly lacks.
@@ -94,7 +99,24 @@ namespace Jalrivio.BackBone.Input {
             
             string result = wc.DownloadString(cfeedURL);           
 
-            return null;
+            // One collection per feed entry: its title as name and its e-mail address.
+            XmlDocument feed = new XmlDocument();
+            feed.XmlResolver = null;
+            feed.LoadXml(result);
+            XmlNamespaceManager ns = new XmlNamespaceManager(feed.NameTable);
+            ns.AddNamespace("atom", "http://www.w3.org/2005/Atom");
+            ns.AddNamespace("gd", "http://schemas.google.com/g/2005");
+
+            List<NameValueCollection> contacts = new List<NameValueCollection>();
+            foreach (XmlNode entry in feed.SelectNodes("/atom:feed/atom:entry", ns)) {
+                XmlNode name = entry.SelectSingleNode("atom:title", ns);
+                XmlNode address = entry.SelectSingleNode("gd:email/@address", ns);
+                NameValueCollection contact = new NameValueCollection();
+                contact["name"] = (name == null ? "" : name.InnerText);
+                contact["email"] = (address == null ? "" : address.Value);
+                contacts.Add(contact);
+            }
+            return contacts.ToArray();
         }
     }
 

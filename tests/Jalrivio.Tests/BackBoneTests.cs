@@ -1,0 +1,73 @@
+using System.IO;
+using Jalrivio.BackBone;
+using Jalrivio.BackBone.Managers;
+using Xunit;
+
+namespace Jalrivio.Tests
+{
+    /// <summary>
+    /// The indexing run: BackBone's stores, its thread and its status messages.
+    /// </summary>
+    public class BackBoneTests
+    {
+        [Fact]
+        public void IndexingRunCreatesStoresAndReportsToLogAndDisplayers()
+        {
+            Setup setup = new Setup(Setup.Source("/no/a") + Setup.Source("/no/b"));
+            BackBone.BackBone backbone = setup.StartBackBone();
+            foreach (string store in new[] { "backbone.sqlite", "tasklist.sqlite", "internalstate.sqlite" })
+                Assert.True(File.Exists(setup.Dir + store), store);
+
+            backbone.StartRetrieve();
+            Assert.True(backbone.IsRunning());
+            backbone.WaitUntilFinish();
+            Assert.False(backbone.IsRunning());
+            setup.WaitForMessage("Message Finished Index process finished");
+            setup.WaitForMessage("Warning Running Can't find directory \\no\\b\\");
+            backbone.ShutDown();
+
+            string log = File.ReadAllText(setup.Dir + "index.log");
+            Assert.Contains("[wrn] Can't find directory \\no\\a\\", log);
+            Assert.Contains("[msg] Index process finished", log);
+        }
+
+        [Fact]
+        public void StopRetrievePausesAndUpdateIndexScansEverySourceAgain()
+        {
+            Setup setup = new Setup(Setup.Source("/no/a") + Setup.Source("/no/b") + Setup.Source("/no/c") + Setup.Source("/no/d"));
+            BackBone.BackBone backbone = setup.StartBackBone();
+            backbone.StartRetrieve();
+            setup.WaitForMessage("Message Running Starting index process");
+            backbone.StopRetrieve();
+            setup.WaitForMessage("Message Paused Index process paused");
+            Assert.False(backbone.IsRunning());
+
+            backbone.UpdateIndex();
+            backbone.WaitUntilFinish();
+            setup.WaitForMessage("Message Finished Index process finished");
+            setup.WaitForMessage("Message Running Indexing directory \\no\\d\\");
+            backbone.UpdateIndex();
+            backbone.WaitUntilFinish();
+            setup.WaitForMessage("Message Running Indexing directory \\no\\a\\", 2);
+            backbone.ShutDown();
+        }
+
+        [Fact]
+        public void LimitedRetrieveRunsThatManyTasksAndKeepsTheRest()
+        {
+            Setup setup = new Setup(Setup.Source("/no/a") + Setup.Source("/no/b") + Setup.Source("/no/c"));
+            BackBone.BackBone backbone = setup.StartBackBone();
+            backbone.StartLimitedRetrieve(1);
+            backbone.WaitUntilFinish();
+            setup.WaitForMessage("Message Finished Index process finished");
+            backbone.ShutDown();
+            Assert.DoesNotContain(setup.Messages, m => m.Contains("\\no\\b\\"));
+
+            TaskManager tasks = new TaskManager(setup.Dir + "tasklist.sqlite");
+            Assert.Equal("/no/b", tasks.NextTask().taskString);
+            tasks.MarkTaskFinished(tasks.NextTask());
+            Assert.Equal("/no/c", tasks.NextTask().taskString);
+            tasks.Close();
+        }
+    }
+}
