@@ -82,7 +82,9 @@ namespace Jalrivio.Stubs
             SignInStandIn server = new SignInStandIn(int.Parse(args[0]), args[1], args[2], args[3]);
             server.Start();
             Console.WriteLine("sign-in stand-in on http://127.0.0.1:" + args[0] + "/, Enter stops");
-            Console.ReadLine();
+            // Without a console to read from it serves until it is ended.
+            if (Console.ReadLine() == null)
+                Thread.Sleep(Timeout.Infinite);
             server.Stop();
         }
     }
