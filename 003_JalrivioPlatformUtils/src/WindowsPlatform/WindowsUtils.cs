@@ -20,6 +20,8 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
 		public HotkeyHandlerWindow()
 		{
 			CreateParams cp = new CreateParams();
+			// An empty caption, since Mono's window system cannot create a window with none.
+			cp.Caption = "";
 			// A window handle is created at construction so RegisterHotKey has a window to post
 			// WM_HOTKEY to.
 			this.CreateHandle(cp);

@@ -5,7 +5,6 @@ using Jalrivio.BackBone.Input;
 using Jalrivio.BackBone.Managers;
 using Jalrivio.VisualizerFrame.Managers;
 using Jalrivio.BackBone;
-using Jalrivio.VisualizerFrame.Searching;
 using Jalrivio.PlatformUtils;
 namespace Jalrivio.VisualizerFrame.Options
 {
