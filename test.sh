@@ -8,7 +8,8 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 cd build/tests
 rm -f results.xml
 set +e
-xvfb-run -a mono "$runner" Jalrivio.Tests.dll -noshadow -xml results.xml
+# A home of their own for the tests: the program keeps its settings in Mono's registry there.
+HOME="$(mktemp -d)" xvfb-run -a mono "$runner" Jalrivio.Tests.dll -noshadow -xml results.xml
 rc=$?
 set -e
 count() { grep -o "<assembly [^>]* $1=\"[0-9]*\"" results.xml | grep -o "$1=\"[0-9]*" | grep -o '[0-9]*$' || echo 0; }

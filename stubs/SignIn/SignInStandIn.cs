@@ -7,7 +7,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Web;
+using System.Collections.Specialized;
 
 namespace Jalrivio.Stubs
 {
@@ -50,7 +50,13 @@ namespace Jalrivio.Stubs
                 if (path == "/accounts/ClientLogin")
                 {
                     string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                    var form = HttpUtility.ParseQueryString(body);
+                    NameValueCollection form = new NameValueCollection();
+                    foreach (string pair in body.Split('&'))
+                    {
+                        string[] parts = pair.Split(new char[] { '=' }, 2);
+                        if (parts.Length == 2)
+                            form[Uri.UnescapeDataString(parts[0].Replace('+', ' '))] = Uri.UnescapeDataString(parts[1].Replace('+', ' '));
+                    }
                     // A wrong login gets no Auth line, as the real service answered it.
                     if (form["Email"] == email && form["Passwd"] == password)
                         reply = "SID=" + token + "\nLSID=" + token + "\nAuth=" + token + "\n";

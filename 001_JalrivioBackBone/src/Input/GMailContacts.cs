@@ -14,10 +14,9 @@ namespace Jalrivio.BackBone.Input {
     public class GMailContacts {
 
         // The service addresses come from the settings GMailAuthURL and GMailContactsFeedURL of
-        // the running program's .config, read once: under Mono the settings can read empty after
-        // the first web request.
-        static string authURL = System.Configuration.ConfigurationManager.AppSettings["GMailAuthURL"] ?? "https://www.google.com/accounts/ClientLogin";
-        static string cfeedURL = System.Configuration.ConfigurationManager.AppSettings["GMailContactsFeedURL"] ?? "https://www.google.com/m8/feeds/contacts/default/full";
+        // the running program's .config.
+        string authURL = System.Configuration.ConfigurationManager.AppSettings["GMailAuthURL"] ?? "https://www.google.com/accounts/ClientLogin";
+        string cfeedURL = System.Configuration.ConfigurationManager.AppSettings["GMailContactsFeedURL"] ?? "https://www.google.com/m8/feeds/contacts/default/full";
 
         /// <summary>
         /// Produces "product-company-version", with "Unknown" for any attribute the assembly lacks.

@@ -11,8 +11,7 @@ namespace Jalrivio.ProductServices.WebServices
     /// </summary>
     internal class ProductRequest
     {
-        // Read once: under Mono the settings can read empty after the first web request.
-        private static string serverURL = System.Configuration.ConfigurationManager.AppSettings["ProductServerURL"];
+        private string serverURL = System.Configuration.ConfigurationManager.AppSettings["ProductServerURL"];
         private static string[] requestPaths = { "update", "errorreport", "feedback" };
 
         private RequestType requestType;
