@@ -78,7 +78,6 @@ namespace Jalrivio.BackBone
         /// </summary>
         void RunRetrieve()
         {
-            retrieveRunning = true;
             statusManager.UpdateStatus("Starting index process @ " + DateTime.Now.ToString() + "...",
                 StatusMessageLevel.Message, IndexStatus.Running);
 
@@ -229,18 +228,17 @@ namespace Jalrivio.BackBone
         public void StartRetrieve()
         {
             maxCycles = null;
+            // Set before Start, so a StopRetrieve right after this call is not lost.
+            retrieveRunning = true;
             indexingThread = new Thread(this.RunRetrieve);
             indexingThread.Priority = ThreadPriority.BelowNormal;
             indexingThread.Start();
-
-            // This is set after Start, while RunRetrieve also sets it on entry, so IsRunning can
-            // see either order.
-            retrieveRunning = true;
         }
 
         public void StartLimitedRetrieve(int maxcycles)
         {
             this.maxCycles = maxcycles;
+            retrieveRunning = true;
             indexingThread = new Thread(this.RunRetrieve);
             indexingThread.Priority = ThreadPriority.BelowNormal;
             indexingThread.Start();

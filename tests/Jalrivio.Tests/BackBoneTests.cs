@@ -37,10 +37,10 @@ namespace Jalrivio.Tests
             Setup setup = new Setup(Setup.Source("/no/a") + Setup.Source("/no/b") + Setup.Source("/no/c") + Setup.Source("/no/d"));
             BackBone.BackBone backbone = setup.StartBackBone();
             backbone.StartRetrieve();
-            setup.WaitForMessage("Message Running Starting index process");
             backbone.StopRetrieve();
             setup.WaitForMessage("Message Paused Index process paused");
             Assert.False(backbone.IsRunning());
+            Assert.DoesNotContain(setup.Messages, m => m.Contains("\\no\\d\\"));
 
             backbone.UpdateIndex();
             backbone.WaitUntilFinish();

@@ -39,9 +39,17 @@ namespace Jalrivio.Tests
         public void ImageFilterChangesFileObjectsOnly()
         {
             ImageFilter filter = new ImageFilter("");
-            NameValueCollection file = filter.Filter(Setup.Obj("objecttype", "file", "filename", "a.jpg"));
+            // On Mono "p:ics\a.png" is one relative file name, as the filter rebuilds it.
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(3, 2))
+                bitmap.Save("p:ics\\a.png", System.Drawing.Imaging.ImageFormat.Png);
+            NameValueCollection file = filter.Filter(Setup.Obj("objecttype", "file", "drivelabel", "p", "directory", "ics", "filename", "a.png"));
             Assert.Equal("image", file["mediatype"]);
-            Assert.Equal("0", file["width"]);
+            Assert.Equal("3", file["width"]);
+            Assert.Equal("2", file["height"]);
+            File.WriteAllText("p:ics\\b.jpg", "not an image");
+            NameValueCollection notImage = filter.Filter(Setup.Obj("objecttype", "file", "drivelabel", "p", "directory", "ics", "filename", "b.jpg"));
+            Assert.Equal("0", notImage["width"]);
+            Assert.Equal("0", notImage["height"]);
             NameValueCollection dir = filter.Filter(Setup.Obj("objecttype", "directory", "filename", "pics"));
             Assert.Null(dir["mediatype"]);
         }

@@ -37,7 +37,7 @@ namespace Jalrivio.Tests
         public void ConsoleTestReportsMissingDirectoryAndEndsWithItsInput()
         {
             int rc;
-            string output = TestSupport.Run(TestSupport.BinDir, "Jalrivio.ConsoleTest.exe", "/no/such/folder", out rc);
+            string output = TestSupport.Run(TestSupport.BinDir, "Jalrivio.ConsoleTest.exe", "/no/such/folder", out rc, "Can't find directory");
             Assert.Contains("indexing started, press enter to stop", output);
             Assert.Contains("Can't find directory \\no\\such\\folder\\", output);
             Assert.Equal(0, rc);
@@ -68,6 +68,8 @@ namespace Jalrivio.Tests
             Assert.Equal("7", tagged["track"]);
             Assert.Equal("17", tagged["genre"]);
             Assert.Equal("music", tagged["mediatype"]);
+            Assert.Equal("2", tagged["length"]);
+            Assert.Equal("timespan;Length of the track in seconds", music.Filter.GetSchema()["length"]);
         }
     }
 }

@@ -24,9 +24,10 @@ namespace Jalrivio.Tests
         }
 
         /// <summary>
-        /// Runs a program of the install tree with mono; its standard input is closed at once.
+        /// Runs a program of the install tree with mono; its standard input is closed (as Enter
+        /// would end a ReadLine) at once, or after an output line that holds enterAfter.
         /// </summary>
-        public static string Run(string workDir, string exe, string args, out int exitCode)
+        public static string Run(string workDir, string exe, string args, out int exitCode, string enterAfter = null)
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(BinDir, exe) + "\" " + args);
             psi.WorkingDirectory = workDir;
@@ -35,16 +36,31 @@ namespace Jalrivio.Tests
             psi.RedirectStandardOutput = true;
             using (Process p = Process.Start(psi))
             {
-                p.StandardInput.Close();
-                string output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(60000), exe + " did not end");
+                System.Text.StringBuilder output = new System.Text.StringBuilder();
+                p.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
+                {
+                    if (e.Data == null)
+                        return;
+                    lock (output) output.AppendLine(e.Data);
+                    if (enterAfter != null && e.Data.Contains(enterAfter))
+                        p.StandardInput.Close();
+                };
+                p.BeginOutputReadLine();
+                if (enterAfter == null)
+                    p.StandardInput.Close();
+                bool ended = p.WaitForExit(60000);
+                if (!ended)
+                    p.Kill();
+                Assert.True(ended, exe + " did not end: " + output);
+                p.WaitForExit();
                 exitCode = p.ExitCode;
-                return output;
+                return output.ToString();
             }
         }
 
         /// <summary>
-        /// An mp3 file that is only an ID3v1.1 tag.
+        /// An mp3 file: an MPEG 1 Layer III frame header at 128 kbit/s, 47900 audio bytes in all
+        /// (2.99 seconds), and an ID3v1.1 tag.
         /// </summary>
         public static void WriteMp3(string path, string title, string artist, string album, string year, byte track)
         {
@@ -57,7 +73,10 @@ namespace Jalrivio.Tests
             System.Text.Encoding.ASCII.GetBytes("nice").CopyTo(tag, 97);
             tag[126] = track;
             tag[127] = 17;
-            File.WriteAllBytes(path, tag);
+            byte[] file = new byte[47900 + 128];
+            new byte[] { 0xff, 0xfb, 0x90, 0x00 }.CopyTo(file, 0);
+            tag.CopyTo(file, 47900);
+            File.WriteAllBytes(path, file);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Drawing;
 
 namespace Jalrivio.BackBone.Filters {
 	/// <summary>
@@ -12,6 +13,13 @@ namespace Jalrivio.BackBone.Filters {
 			string file = input["drivelabel"] + ":" + input["directory"] + "\\" + input["filename"];
 			input["width"] = "0";
 			input["height"] = "0";
+			// A file that can't be read as an image keeps 0 x 0.
+			try {
+				using(Image image = Image.FromFile(file)) {
+					input["width"] = image.Width.ToString();
+					input["height"] = image.Height.ToString();
+				}
+			} catch(Exception) { }
 			input["mediatype"] = "image";
 			return input;
 		}
