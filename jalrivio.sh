@@ -1,9 +1,10 @@
 #!/bin/bash
 # Starts the Jalrivio program from the build tree (build it first with ./test.sh or dotnet build).
-# It plays the installer's part first: the data root (the registry's DataDir, by default
-# $XDG_DATA_HOME/Jalrivio or ~/.local/share/Jalrivio) is made from the shipped files when it is
-# missing, and the registry key HKCU\Software\Microsoft\Windows\CurrentVersion\Run that every
-# Windows has is created. Arguments go on to the program: /autorun starts it hidden.
+# It plays the installer's part first: the default data root ($XDG_DATA_HOME/Jalrivio or
+# ~/.local/share/Jalrivio, which the program takes while the registry names no other DataDir) is
+# made from the shipped files when it is missing, and the registry key
+# HKCU\Software\Microsoft\Windows\CurrentVersion\Run that every Windows has is created.
+# Arguments go on to the program: /autorun starts it hidden.
 set -e
 root="$(cd "$(dirname "$0")" && pwd)/build"
 data="${XDG_DATA_HOME:-$HOME/.local/share}/Jalrivio"

@@ -140,6 +140,8 @@ namespace Jalrivio.VisualizerFrame
 
                 }
             }
+            else
+                this.serverMan.bgIndexStart = TimeSpan.Zero;
         }
 
         private void HotkeyPressed(object sender, EventArgs e)

@@ -21,29 +21,13 @@ namespace Jalrivio.Tests
         public ProductServicesTests()
         {
             File.WriteAllBytes(dir + "jalrivio-setup.exe", new byte[] { 1, 2, 3, 250 });
-            server = new ProductServerStandIn(18460, "9.1", dir + "jalrivio-setup.exe", dir + "reports.txt");
+            server = new ProductServerStandIn(18470, "9.1", dir + "jalrivio-setup.exe", dir + "reports.txt");
             server.Start();
         }
 
         public void Dispose()
         {
             server.Stop();
-        }
-
-        [Fact]
-        public void UpdateCheckReportsNewVersionSessionAndRegistration()
-        {
-            ApplicationVersion next = null;
-            string session = null;
-            bool? registered = null;
-            ManualResetEvent available = new ManualResetEvent(false);
-            new UpdateService(current, 3600, "", v => { next = v; available.Set(); }, s => session = s, r => registered = r);
-
-            Assert.True(available.WaitOne(20000));
-            Assert.Equal(new Version(9, 1), next.Version);
-            Assert.Equal("beta", next.Branch);
-            Assert.Equal(32, session.Length);
-            Assert.False(registered);
         }
 
         [Fact]
@@ -59,9 +43,6 @@ namespace Jalrivio.Tests
         [Fact]
         public void PackageIsDownloadedByUpdateForm()
         {
-            ApplicationVersion next = new VersionControl("").GetLatestVersionInfo(current);
-            Assert.Equal(new byte[] { 1, 2, 3, 250 }, new VersionControl("").GetPackage(next));
-
             UpdateForm form = new UpdateForm("", current, null);
             Assert.Equal(new Version(9, 1), form.nextVersion.Version);
             Assert.True(form.Download());

@@ -146,6 +146,7 @@ namespace Jalrivio.Tests
                     Control general = Get<Control>(options, "ctrlGeneral");
                     Get<ComboBox>(general, "cbShortcutKey").SelectedItem = Keys.K;
                     Get<TimeSpanComboBox>(general, "cbIndexInterval").TimeSpanValue = new TimeSpan(0, 20, 0);
+                    Get<CheckBox>(general, "cbIndex").Checked = false;
                     Get<CheckBox>(general, "cbSearchType").Checked = false;
                     Control sources = Get<Control>(options, "ctrlDataSources");
                     ExtListBox list = Get<ExtListBox>(sources, "lbDataSources");
@@ -161,6 +162,8 @@ namespace Jalrivio.Tests
             string client = File.ReadAllText(dataRoot + "conf/Jalrivio.client.xml");
             Assert.Contains("<Option name=\"shortcutkey\" value=\"K\" />", client);
             Assert.Contains("<Option name=\"bgindexinterval\" value=\"12000000000\" />", client);
+            Assert.Contains("<Option name=\"bgindexing\" value=\"off\" />", client);
+            Assert.Equal(TimeSpan.Zero, Get<EmbedServerManager>(main, "serverMan").bgIndexStart);
             Assert.Contains("<Option name=\"searchastyped\" value=\"off\" />", client);
             string addedSource = added.Replace("/", "\\") + "\\";
             ConfigurationManager saved = new ConfigurationManager(serverConfig);
@@ -222,7 +225,7 @@ namespace Jalrivio.Tests
             File.WriteAllText(dataRoot + "conf/Jalrivio.client.xml", config.Replace("</Options>",
                 "<Option name=\"RegEmail\" value=\"me@example.com\" /><Option name=\"RegCode\" value=\"ANY\" /></Options>"));
             File.WriteAllBytes(dataRoot + "setup.exe", new byte[] { 7 });
-            ProductServerStandIn server = new ProductServerStandIn(18460, "9.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
+            ProductServerStandIn server = new ProductServerStandIn(18470, "9.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
             server.Start();
             try
             {
@@ -240,16 +243,35 @@ namespace Jalrivio.Tests
         }
 
         [Fact]
-        public void RegistrationIsTakenAsTypedAndAboutTellsWhoHasIt()
+        public void RegistrationIsRefusedUnlessTheServerSaysRegisteredAndAboutTellsWhoHasIt()
         {
             ClientConfigurationManager clientConf = new ClientConfigurationManager("conf/Jalrivio.client.xml");
-            NaggingForm nag = new NaggingForm(clientConf);
-            Get<TextBox>(nag, "tbEmail").Text = "me@example.com";
-            Get<TextBox>(nag, "tbCode").Text = "1234";
-            Click(nag, "btnRegister_Click");
-            Assert.Equal(DialogResult.OK, nag.DialogResult);
-            Assert.Equal("me@example.com", clientConf.clientOptions["RegEmail"]);
-            Assert.Equal("1234", clientConf.clientOptions["RegCode"]);
+            Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
+            Func<string> register = delegate
+            {
+                NaggingForm nag = new NaggingForm(clientConf);
+                Get<TextBox>(nag, "tbEmail").Text = "me@example.com";
+                Get<TextBox>(nag, "tbCode").Text = "1234";
+                string told = null;
+                OnDialogs(new Dictionary<Type, Action<Form>> {
+                    { messageBox, box => { told = Get<string>(box, "msgbox_text"); box.Close(); } } },
+                    () => Click(nag, "btnRegister_Click"));
+                Assert.NotEqual(DialogResult.OK, nag.DialogResult);
+                Assert.Null(clientConf.clientOptions["RegEmail"]);
+                Assert.Null(clientConf.clientOptions["RegCode"]);
+                return told;
+            };
+            Assert.StartsWith("The product server could not be reached.", register());
+            ProductServerStandIn server = new ProductServerStandIn(18470, "1.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
+            server.Start();
+            try
+            {
+                Assert.StartsWith("The product server did not accept this e-mail and code.", register());
+            }
+            finally
+            {
+                server.Stop();
+            }
 
             Assert.Contains("me@example.com", Get<Label>(new AboutForm("me@example.com"), "lblRegistration").Text);
             Assert.Contains("unregistered", Get<Label>(new AboutForm(null), "lblRegistration").Text);

@@ -11,18 +11,24 @@ namespace Jalrivio.Tests
     public class ProgramsTests
     {
         [Fact]
-        public void SchemaExportWritesEveryPropertyWithTypeAndDescription()
+        public void SchemaExportWritesEveryPropertyWithTypeDescriptionAndSample()
         {
-            string schemaFile = Path.Combine(TestSupport.BinDir, "../schema.html");
-            File.Delete(schemaFile);
+            // An install tree of its own: bin/ to start in, conf/, ext/ and AppData/ beside it,
+            // and a store with one object.
+            Setup setup = new Setup("", Setup.ImageFilter + Setup.MusicFilter);
+            setup.Store(Setup.Obj("objecttype", "file", "filename", "song.mp3", "artist", "Ella"));
+            foreach (string folder in new[] { "bin", "conf", "ext", "AppData" })
+                Directory.CreateDirectory(setup.Dir + folder);
+            File.Copy(setup.ConfigFile, setup.Dir + "conf/Jalrivio.config.xml");
+            File.Copy("ext/musicfilter.py", setup.Dir + "ext/musicfilter.py");
             int rc;
-            TestSupport.Run(TestSupport.BinDir, "SchemaExport.exe", "", out rc);
+            TestSupport.Run(setup.Dir + "bin", "SchemaExport.exe", "", out rc);
             Assert.Equal(0, rc);
-            string html = File.ReadAllText(schemaFile);
-            Assert.Contains("<td>filename</td><td>string</td><td>Name of the file, or directory</td>", html);
-            Assert.Contains("<td>width</td><td>int</td><td>Width of the image in pixels</td>", html);
-            Assert.Contains("<td>artist</td><td>string</td><td>Artist of the track</td>", html);
-            Assert.Contains("<td>sample</td>", html);
+            string html = File.ReadAllText(setup.Dir + "schema.html");
+            Assert.Contains("<td>propertyName</td><td>propertyType</td><td>description</td><td>sample</td>", html);
+            Assert.Contains("<td>filename</td><td>string</td><td>Name of the file, or directory</td><td>song.mp3</td>", html);
+            Assert.Contains("<td>width</td><td>int</td><td>Width of the image in pixels</td><td></td>", html);
+            Assert.Contains("<td>artist</td><td>string</td><td>Artist of the track</td><td>Ella</td>", html);
         }
 
         [Fact]
