@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using Jalrivio.BackBone;
 using Jalrivio.BackBone.Managers;
 using Xunit;
@@ -26,7 +27,10 @@ namespace Jalrivio.Tests
             setup.WaitForMessage("Warning Running Can't find directory \\no\\b\\");
             backbone.ShutDown();
 
-            string log = File.ReadAllText(setup.Dir + "index.log");
+            // The log is written by handlers on other threads: read until its last line is there.
+            string log = "";
+            for (int i = 0; i < 100 && !log.Contains("[msg] Index process finished"); i++, Thread.Sleep(50))
+                try { log = File.ReadAllText(setup.Dir + "index.log"); } catch (IOException) { }
             Assert.Contains("[wrn] Can't find directory \\no\\a\\", log);
             Assert.Contains("[msg] Index process finished", log);
         }

@@ -70,8 +70,9 @@ namespace Jalrivio.BackBone.Managers
             }
             data += " " + statusString + Environment.NewLine;
             // The file is opened and closed for every message, so nothing is held open between
-            // calls.
-            File.AppendAllText(logFile, data);
+            // calls. The lock keeps two messages' handlers from opening it at once, which fails.
+            lock (this)
+                File.AppendAllText(logFile, data);
         }
     }
 }
