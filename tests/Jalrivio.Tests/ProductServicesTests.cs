@@ -21,7 +21,7 @@ namespace Jalrivio.Tests
         public ProductServicesTests()
         {
             File.WriteAllBytes(dir + "jalrivio-setup.exe", new byte[] { 1, 2, 3, 250 });
-            server = new ProductServerStandIn(18470, "9.1", dir + "jalrivio-setup.exe", dir + "reports.txt");
+            server = new ProductServerStandIn(TestSupport.ProductServerPort, "9.1", dir + "jalrivio-setup.exe", dir + "reports.txt");
             server.Start();
         }
 

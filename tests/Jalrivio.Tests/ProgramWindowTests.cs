@@ -225,7 +225,7 @@ namespace Jalrivio.Tests
             File.WriteAllText(dataRoot + "conf/Jalrivio.client.xml", config.Replace("</Options>",
                 "<Option name=\"RegEmail\" value=\"me@example.com\" /><Option name=\"RegCode\" value=\"ANY\" /></Options>"));
             File.WriteAllBytes(dataRoot + "setup.exe", new byte[] { 7 });
-            ProductServerStandIn server = new ProductServerStandIn(18470, "9.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
+            ProductServerStandIn server = new ProductServerStandIn(TestSupport.ProductServerPort, "9.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
             server.Start();
             try
             {
@@ -262,7 +262,7 @@ namespace Jalrivio.Tests
                 return told;
             };
             Assert.StartsWith("The product server could not be reached.", register());
-            ProductServerStandIn server = new ProductServerStandIn(18470, "1.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
+            ProductServerStandIn server = new ProductServerStandIn(TestSupport.ProductServerPort, "1.0", dataRoot + "setup.exe", dataRoot + "reports.txt");
             server.Start();
             try
             {

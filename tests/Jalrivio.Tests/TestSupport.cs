@@ -15,6 +15,8 @@ namespace Jalrivio.Tests
         public static readonly string TestsDir = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string BinDir = Path.GetFullPath(Path.Combine(TestsDir, "../bin"));
         public static readonly string ConfigFile = Path.GetFullPath(Path.Combine(TestsDir, "../../conf/Jalrivio.config.xml"));
+        /// <summary>The port of the product server stand-in the tests start: the one their .config names.</summary>
+        public static readonly int ProductServerPort = new Uri(System.Configuration.ConfigurationManager.AppSettings["ProductServerURL"]).Port;
 
         public static string NewTempDir()
         {
