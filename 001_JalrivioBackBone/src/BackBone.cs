@@ -151,9 +151,8 @@ namespace Jalrivio.BackBone
                         }
                         else
                         {
-                            // The filters are chained, each receiving the previous result, but
-                            // afObjInfo is not used afterwards; the insert, update and indexing
-                            // below all use objInfo.
+                            // The filters are chained, each receiving the previous result; the
+                            // insert, update and indexing below use the last filter's result.
                             NameValueCollection afObjInfo = objInfo;
 
                             IFilter[] oFilters = filterManager.GetObjectFilter(objInfo);
@@ -167,12 +166,12 @@ namespace Jalrivio.BackBone
                             // tokens to the row.
                             if (objectID == 0)
                             {
-                                objectID = dbConnection.Insert("md_objects", objInfo);
-                                objInfo["id"] = objectID.ToString();
+                                objectID = dbConnection.Insert("md_objects", afObjInfo);
+                                afObjInfo["id"] = objectID.ToString();
                             }
-                            else dbConnection.UpdateObject(objectID, objInfo);
+                            else dbConnection.UpdateObject(objectID, afObjInfo);
 
-                               indexBuilder.IndexProperties(objInfo);
+                               indexBuilder.IndexProperties(afObjInfo);
                         }
                     }
 
@@ -180,13 +179,16 @@ namespace Jalrivio.BackBone
 
                     taskManager.MarkTaskFinished(task);
 
-                    // Commits roughly every 500 scanned objects, counted per task, so one large
-                    // task can push the count well past 500 before a commit. updateView is called
-                    // asynchronously so the view refreshes without blocking this thread.
+                    // Commits both stores, objects and finished tasks, roughly every 500 scanned
+                    // objects, counted per task, so one large task can push the count well past 500
+                    // before a commit. updateView is called asynchronously so the view refreshes
+                    // without blocking this thread.
                     if (totalcommits > 500)
                     {
                         dbConnection.CommitTransaction();
                         dbConnection.BeginTransaction();
+                        taskManager.CommitTransaction();
+                        taskManager.BeginTransaction();
                         if( updateView != null) updateView.BeginInvoke(null,null);
                         totalcommits = 0;
                     }

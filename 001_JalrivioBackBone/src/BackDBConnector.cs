@@ -43,9 +43,8 @@ namespace Jalrivio.BackBone
                 string pName = property["propertyName"];
                 string pType = "TEXT";
 
-                // This comparison is case sensitive, so only the exact names "id" and "objecttype"
-                // are skipped; "objectType" would create a duplicate column.
-                if (pName == "id" || pName == "objecttype")
+                // SQLite column names ignore case, so "id" and "objecttype" are skipped in any case.
+                if (pName.ToLowerInvariant() == "id" || pName.ToLowerInvariant() == "objecttype")
                     continue;
 
                 switch (property["propertyType"])

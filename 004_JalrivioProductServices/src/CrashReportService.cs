@@ -96,14 +96,22 @@ namespace Jalrivio.ProductServices
             public byte[] GetPackage(ApplicationVersion package)
 			{
 				byte[] data = null;
+				WebResponse response = null;
 
 				try
 				{
 					WebRequest request = WebRequest.Create(package.Location);
-					WebResponse response = request.GetResponse();
-					data = new byte[response.ContentLength];
+					response = request.GetResponse();
+					data = new byte[Math.Max(response.ContentLength, 0)];
 					using (Stream stream = response.GetResponseStream())
 					{
+						// A reply that declares no length is read to its end.
+						if (response.ContentLength < 0)
+						{
+							MemoryStream whole = new MemoryStream();
+							stream.CopyTo(whole);
+							data = whole.ToArray();
+						}
 						for (int pos = 0, left = (int)response.ContentLength; left > 0; )
 						{
 							int read = stream.Read(data, pos, left);
@@ -120,6 +128,7 @@ namespace Jalrivio.ProductServices
 				}
 				catch (Exception)
 				{
+					if (response != null) response.Close();
 					return null;
 				}
 
@@ -158,7 +167,8 @@ namespace Jalrivio.ProductServices
                 }
                 if (Version.Minor > oldVersion.Version.Minor)
                     return true;
-                return false; 
+                // With the same major and minor, the build and then the revision decide.
+                return Version.Minor == oldVersion.Version.Minor && Version > oldVersion.Version;
             }
 
             public string Name = null;

@@ -4,7 +4,7 @@
 //                      when it sent none), the app name, the client's branch and OS, the newest
 //                      version this server was started with and the address of its package.
 //                      Registered is always "false": the licence check stays in force.
-//   GET  /package/NAME the package file this server was started with.
+//   GET  /package/NAME the package file this server was started with, sent chunked.
 //   POST /errorreport, /feedback  the report is appended to the reports file.
 //   mono ProductServerStandIn.exe <port> <newest version> <package file> <reports file>
 using System;
@@ -54,7 +54,8 @@ namespace Jalrivio.Stubs
                 try
                 {
                     byte[] reply = Answer(context.Request, context.Response);
-                    context.Response.ContentLength64 = reply.Length;
+                    if (!context.Response.SendChunked)
+                        context.Response.ContentLength64 = reply.Length;
                     context.Response.OutputStream.Write(reply, 0, reply.Length);
                 }
                 catch (Exception)
@@ -88,7 +89,11 @@ namespace Jalrivio.Stubs
                 return Encoding.UTF8.GetBytes(xml.ToString());
             }
             if (path == "/package/" + Path.GetFileName(packageFile))
+            {
+                // Streamed as a file server may stream it: chunked, with no length declared.
+                response.SendChunked = true;
                 return File.ReadAllBytes(packageFile);
+            }
             if (path == "/errorreport" || path == "/feedback")
             {
                 lock (this)

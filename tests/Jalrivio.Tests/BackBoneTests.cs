@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using Jalrivio.BackBone;
@@ -54,6 +55,35 @@ namespace Jalrivio.Tests
             backbone.WaitUntilFinish();
             setup.WaitForMessage("Message Running Indexing directory \\no\\a\\", 2);
             backbone.ShutDown();
+        }
+
+        [Fact]
+        public void RescanSendsAFileEditedInPlaceAndKeepsOneRecordPerFolder()
+        {
+            // On Mono "s:\<name>1\" is one relative folder name, as the input rebuilds it.
+            string name = "s:\\" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Directory.CreateDirectory(name + "1\\");
+            Directory.CreateDirectory(name + "2\\");
+            File.WriteAllText(name + "1\\/a.txt", "a");
+            DateTime folderDate = new DateTime(2020, 1, 2, 3, 4, 5);
+            Directory.SetLastWriteTime(name + "1\\", folderDate);
+            Setup setup = new Setup(Setup.Source(name + "1") + Setup.Source(name + "2"));
+            BackBone.BackBone backbone = setup.StartBackBone();
+            backbone.StartRetrieve();
+            backbone.WaitUntilFinish();
+
+            // Written in place: the folder's own date stays as it was.
+            File.WriteAllText(name + "1\\/a.txt", "longer");
+            File.SetLastWriteTime(name + "1\\/a.txt", DateTime.Now.AddMinutes(1));
+            Directory.SetLastWriteTime(name + "1\\", folderDate);
+            backbone.UpdateIndex();
+            backbone.WaitUntilFinish();
+            backbone.ShutDown();
+
+            BackDBConnector db = new BackDBConnector(setup.Dir + "backbone.sqlite");
+            Assert.Equal("6", Assert.Single(db.GetTable("select filesize from md_objects where filename = '/a.txt'"))["filesize"]);
+            Assert.Single(db.GetTable("select id from md_objects where objecttype = 'directory' and filename = '" + name.Substring(3) + "1'"));
+            db.Close();
         }
 
         [Fact]

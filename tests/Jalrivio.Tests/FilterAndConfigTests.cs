@@ -94,7 +94,8 @@ namespace Jalrivio.Tests
         [Fact]
         public void SavedConfigurationLoadsBackTheSameSetup()
         {
-            Setup setup = new Setup(Setup.Source("/data/a&amp;b") + Setup.Source("/data/off", false), Setup.ImageFilter + Setup.MusicFilter);
+            Setup setup = new Setup(Setup.Source("/data/a&amp;b") + Setup.Source("/data/off", false),
+                Setup.ImageFilter.Replace("param=\"\"", "param=\"thumbs &amp; &lt;more&gt;\"") + Setup.MusicFilter);
             ConfigurationManager config = setup.Config();
             config.datasources[0].LastScan = new DateTime(2020, 1, 2);
             config.Save(setup.Dir + "saved.xml");

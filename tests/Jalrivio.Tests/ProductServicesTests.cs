@@ -45,6 +45,7 @@ namespace Jalrivio.Tests
         {
             UpdateForm form = new UpdateForm("", current, null);
             Assert.Equal(new Version(9, 1), form.nextVersion.Version);
+            Assert.Equal(new byte[] { 1, 2, 3, 250 }, form.versionControl.GetPackage(form.nextVersion));
             Assert.True(form.Download());
             Assert.Equal(new byte[] { 1, 2, 3, 250 }, File.ReadAllBytes(form.nextVersion.LocalLocation));
             form.Dispose();

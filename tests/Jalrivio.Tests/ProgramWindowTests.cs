@@ -145,7 +145,7 @@ namespace Jalrivio.Tests
                 { typeof(VisualizerFrame.Options.OptionsForm), options => {
                     Control general = Get<Control>(options, "ctrlGeneral");
                     Get<ComboBox>(general, "cbShortcutKey").SelectedItem = Keys.K;
-                    Get<TimeSpanComboBox>(general, "cbIndexInterval").TimeSpanValue = new TimeSpan(0, 20, 0);
+                    Get<TimeSpanComboBox>(general, "cbIndexInterval").TimeSpanValue = new TimeSpan(0, 25, 0);
                     Get<CheckBox>(general, "cbIndex").Checked = false;
                     Get<CheckBox>(general, "cbSearchType").Checked = false;
                     Control sources = Get<Control>(options, "ctrlDataSources");
@@ -161,7 +161,7 @@ namespace Jalrivio.Tests
 
             string client = File.ReadAllText(dataRoot + "conf/Jalrivio.client.xml");
             Assert.Contains("<Option name=\"shortcutkey\" value=\"K\" />", client);
-            Assert.Contains("<Option name=\"bgindexinterval\" value=\"12000000000\" />", client);
+            Assert.Contains("<Option name=\"bgindexinterval\" value=\"15000000000\" />", client);
             Assert.Contains("<Option name=\"bgindexing\" value=\"off\" />", client);
             Assert.Equal(TimeSpan.Zero, Get<EmbedServerManager>(main, "serverMan").bgIndexStart);
             Assert.Contains("<Option name=\"searchastyped\" value=\"off\" />", client);

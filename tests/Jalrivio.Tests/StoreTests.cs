@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using Jalrivio.BackBone;
@@ -21,7 +22,7 @@ namespace Jalrivio.Tests
         {
             string dir = TestSupport.NewTempDir();
             BackDBConnector.CreateDatabase(dir + "store.sqlite", new List<NameValueCollection> {
-                Property("id", "int"), Property("name", "string"), Property("size", "int"),
+                Property("ID", "int"), Property("objectType", "string"), Property("name", "string"), Property("size", "int"),
                 Property("modified", "datetime"), Property("length", "timespan") });
             BackDBConnector db = new BackDBConnector(dir + "store.sqlite");
             Dictionary<string, string> types = new Dictionary<string, string>();
@@ -63,6 +64,14 @@ namespace Jalrivio.Tests
 
             db.ClearTable("md_objects");
             Assert.Empty(db.GetTable("select * from md_objects"));
+
+            // A failed insert in its own transaction rolls back the rows before it.
+            Assert.ThrowsAny<Exception>(() => db.InsertRowsInTransaction("md_objects",
+                new[] { Setup.Obj("id", "900", "objecttype", "file"), Setup.Obj("id", "900", "objecttype", "file") }));
+            Assert.Empty(db.GetTable("select * from md_objects"));
+
+            Assert.Equal("select 'it''s', 'file' from md_objects", db.ResolveQueryString("select @t, @tx from md_objects",
+                new Hashtable { { "t", "it's" }, { "tx", "file" } }));
             db.Close();
         }
     }

@@ -46,6 +46,15 @@ namespace Jalrivio.Tests
             Assert.Equal(new[] { "T" }, finished);
             Assert.Equal(new[] { "b#S" }, Drain(tasks));
             Assert.Equal(new[] { "T", "S" }, finished);
+
+            // A worker finishing the task that a cancel of its source removed changes no count.
+            tasks.AddTask("d", "U", module);
+            TaskManager.TaskDescriptor removed = tasks.NextTask();
+            tasks.RemoveTasksBySource("U");
+            tasks.MarkTaskFinished(removed);
+            tasks.AddTask("e", "U", module);
+            Drain(tasks);
+            Assert.Equal(new[] { "T", "S", "U", "U" }, finished);
             tasks.Close();
         }
 
@@ -120,6 +129,9 @@ namespace Jalrivio.Tests
             List<string> warnings = new List<string>();
             input.Initalize(new NameValueCollection[0], new TaskManager(setup.Dir + "tasks.sqlite"),
                 (s, l, i) => { if (l == StatusMessageLevel.Warning) warnings.Add(s); });
+            // A source disabled and enabled again is not excluded any more.
+            input.UpdateTasks(new DataSource[] { new FileSystemDataSource("\\no\\such\\folder\\", false) });
+            input.UpdateTasks(new DataSource[] { new FileSystemDataSource("\\no\\such\\folder\\", true) { LastScan = DateTime.Now } });
 
             Assert.Empty(input.Scan("/no/such/folder", "/no/such/folder", new ObjectQueryLanguageInterpreter(db)));
             Assert.Equal(new[] { "Can't find directory \\no\\such\\folder\\" }, warnings);

@@ -47,8 +47,10 @@ namespace Jalrivio.BackBone.Filters {
 			string file = input["drivelabel"] + ":" + input["directory"] + "\\" + input["filename"];
 			// The script receives the full path; a result that is not a Dict makes the cast throw.
 			Dict dict = (Dict)processFunc.Call(file);
-			if(dict == null)
+			if(dict == null) {
+				Profiler.FinishProc();
 				return input;
+			}
 			// Returned keys overwrite existing values, converted with ToString.
 			foreach(string key in dict.Keys) {
 				input[key] = dict[key].ToString();

@@ -22,17 +22,18 @@ namespace Jalrivio.BackBone.Input {
 
 		public override bool ModifyDataSource() {
 			// The dialog edits a copy, so Cancel leaves this source untouched.
-			FileSystemDataSourceUI fsUI = new FileSystemDataSourceUI((Copy() as FileSystemDataSource));
-			if(fsUI.ShowDialog() == DialogResult.OK) {
-				// A changed folder resets LastScan to tick 0 so ScanNeeded turns true.
-				if(this.InnerValue != fsUI.fds.InnerValue)
-					this.LastScan = new DateTime(0);
-				this.Enabled = fsUI.fds.Enabled;
-				this.InnerValue = fsUI.fds.InnerValue;
-				this.ScanInterval = fsUI.fds.ScanInterval;
-				return true;
-			} else
-				return false;
+			using(FileSystemDataSourceUI fsUI = new FileSystemDataSourceUI((Copy() as FileSystemDataSource))) {
+				if(fsUI.ShowDialog() == DialogResult.OK) {
+					// A changed folder resets LastScan to tick 0 so ScanNeeded turns true.
+					if(this.InnerValue != fsUI.fds.InnerValue)
+						this.LastScan = new DateTime(0);
+					this.Enabled = fsUI.fds.Enabled;
+					this.InnerValue = fsUI.fds.InnerValue;
+					this.ScanInterval = fsUI.fds.ScanInterval;
+					return true;
+				} else
+					return false;
+			}
 		}
 
 		public override string Description { get { return "Local directory"; } }

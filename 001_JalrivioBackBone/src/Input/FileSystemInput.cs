@@ -294,11 +294,17 @@ namespace Jalrivio.BackBone.Input
 
             DateTime? dirModDate = fsCache.GetLastModification(taskString);
 
+            // A file edited in place leaves the directory's own date as it was, so the newest of
+            // the directory's and its files' dates tells whether anything changed.
+            DateTime lastWrite = di.LastWriteTime;
+            foreach (NameValueCollection fileobj in fileobjs)
+                if (long.Parse(fileobj["filedate"]) > lastWrite.Ticks) lastWrite = new DateTime(long.Parse(fileobj["filedate"]));
+
             // Check if this is an unmodified directory
-            if (dirModDate == di.LastWriteTime)
+            if (dirModDate == lastWrite)
                 return new NameValueCollection[0];
 
-            this.fsCache.SetLastModification(taskString, di.LastWriteTime);         
+            this.fsCache.SetLastModification(taskString, lastWrite);         
 
             // Search data which needs to be updated in the index
             List<NameValueCollection> updData = new List<NameValueCollection>();
@@ -319,7 +325,8 @@ namespace Jalrivio.BackBone.Input
 
 
                 NameValueCollection[] dirobj = query.Query("objecttype=directory;drivelabel=" + dirObject["drivelabel"].EscapeString() +
-                                                         ";directory=" + dirObject["directory"].EscapeString() + ";");
+                                                         ";directory=" + dirObject["directory"].EscapeString() +
+                                                         ";filename=" + dirObject["filename"].EscapeString() + ";");
 
                 // The directory's own id is reused only when exactly one stored row matches.
                 if (dirobj.Length == 1) {
@@ -379,11 +386,13 @@ namespace Jalrivio.BackBone.Input
                 fsds = ds as FileSystemDataSource;
 
                 if (!fsds.Enabled) {
-                    // A disabled source is excluded as a directory and its running tasks are
-                    // cancelled below.
-                    this.excludedDirectories.Add(fsds.InnerValue);
+                    // A disabled source is excluded as a directory, once, and its running tasks are
+                    // cancelled below; enabled again, it is no longer excluded.
+                    if (!this.excludedDirectories.Contains(fsds.InnerValue))
+                        this.excludedDirectories.Add(fsds.InnerValue);
                     continue;
                 }
+                this.excludedDirectories.Remove(fsds.InnerValue);
                 
                 enabledDataSources.Add(fsds.InnerValue);
 

@@ -156,13 +156,12 @@ namespace Jalrivio.BackBone.Managers
         public void Save(string configFile)
         {
             StringBuilder sb = new StringBuilder();
-            // Written as a string; AppDataDir and filter parameters are inserted without XML
-            // escaping.
+            // Written as a string; AppDataDir, selectors and filter parameters are XML-escaped.
             sb.AppendLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
             sb.AppendLine("<Config>");
 
             // Write AppData info.
-            sb.AppendLine("\t<AppData directory=\"" + AppDataDir + "\" />");
+            sb.AppendLine("\t<AppData directory=\"" + System.Security.SecurityElement.Escape(AppDataDir) + "\" />");
 
             // Write datasources.
             foreach (DataSource ds in datasources)
@@ -180,7 +179,7 @@ namespace Jalrivio.BackBone.Managers
             foreach (FilterEntry fe in filters)
             {
                 filter = "\t<Filter type=\"" + fe.Filter.GetType().FullName + "\" ";
-                filter += " selector=\"" + fe.GetSelectionString() + "\" param=\"" + fe.FilterParam + "\" ";
+                filter += " selector=\"" + System.Security.SecurityElement.Escape(fe.GetSelectionString()) + "\" param=\"" + System.Security.SecurityElement.Escape(fe.FilterParam) + "\" ";
                 filter += " enabled=\"True\" />";
                 sb.AppendLine(filter);
             }

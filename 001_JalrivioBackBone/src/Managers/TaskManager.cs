@@ -121,8 +121,9 @@ namespace Jalrivio.BackBone.Managers
         {
             lock (taskList)
             {
-                // remove from task list
-                taskList.Remove(task);
+                // remove from task list; a task already removed, e.g. by a cancel of its source,
+                // is not counted down twice.
+                if (!taskList.Remove(task)) return;
 
                 // remove from database queue.
                 if (task.id != null)
@@ -153,15 +154,18 @@ namespace Jalrivio.BackBone.Managers
 
         public void RemoveTasksBySource(string sourceID)
         {
-            // Searches taskList outside the lock, then removes each match through
+            // Searches taskList under its lock, then removes each match through
             // MarkTaskFinished, which fires the finished callback like a normal completion.
-            List<TaskDescriptor> cancelTasks = taskList.FindAll(delegate(TaskDescriptor ctd)
+            lock (taskList)
             {
-                return ctd.sourceID == sourceID;
-            });
-            foreach (TaskDescriptor ctd in cancelTasks)
-            {
-                MarkTaskFinished(ctd);
+                List<TaskDescriptor> cancelTasks = taskList.FindAll(delegate(TaskDescriptor ctd)
+                {
+                    return ctd.sourceID == sourceID;
+                });
+                foreach (TaskDescriptor ctd in cancelTasks)
+                {
+                    MarkTaskFinished(ctd);
+                }
             }
         }
 

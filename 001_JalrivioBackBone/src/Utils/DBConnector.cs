@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Collections;
 using System.Collections.Specialized;
+using System.Text.RegularExpressions;
 
 namespace Jalrivio.BackBone.Utils
 {
@@ -101,11 +102,10 @@ namespace Jalrivio.BackBone.Utils
 
         public string ResolveQueryString(string query, Hashtable parameters)
         {
-            foreach (string key in parameters.Keys)
-            {
-                query = query.Replace("@" + key, "\"" + Convert.ToString(parameters[key]).Replace("\"", "\"\"") + "\"");
-            }
-            return query;
+            // One pass over whole names, so "@a" never rewrites part of "@ab"; values become SQL
+            // string literals.
+            return Regex.Replace(query, @"@(\w+)", m => parameters.ContainsKey(m.Groups[1].Value) ?
+                "'" + Convert.ToString(parameters[m.Groups[1].Value]).Replace("'", "''") + "'" : m.Value);
         }
 
         private NameValueCollection[] GetTable(SQLiteCommand cmd)
@@ -213,10 +213,12 @@ namespace Jalrivio.BackBone.Utils
         {
 
             // This opens a second transaction on the shared connection, so it must not be called
-            // while BeginTransaction's transaction is open.
-            SQLiteTransaction trans = dbConnection.BeginTransaction();
-            InsertRows(table, rowData);
-            trans.Commit();
+            // while BeginTransaction's transaction is open. A failed insert rolls it back.
+            using (SQLiteTransaction trans = dbConnection.BeginTransaction())
+            {
+                InsertRows(table, rowData);
+                trans.Commit();
+            }
         }
         /// <summary>
         /// Inserts a single row into the database

@@ -67,9 +67,14 @@ namespace Jalrivio.BackBone.Utils
             {
                 if (special.Contains(s[i]))
                 {
-                    // begin escape string
+                    // begin escape string; text pending before the quote is a token of its own
                     if (s[i] == '\"')
+                    {
+                        if (currentToken != "")
+                            tokens.Add(currentToken);
+                        currentToken = "";
                         tokens.Add(ReadEscapedString(s, i + 1, out i));
+                    }
                     else
                     {
                         // token ended

@@ -86,11 +86,12 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
 			RegistryKey r = Registry.LocalMachine;
 			// The entry lives under HKEY_LOCAL_MACHINE, so writing it needs write access to that
 			// hive. Features, Patches and Usage are created empty next to InstallProperties.
-			r = r.CreateSubKey(InstallHive + AppID);
-			r.CreateSubKey("Features");
-			r.CreateSubKey("Patches");
-			r.CreateSubKey("Usage");
-			r = r.CreateSubKey("InstallProperties");
+			RegistryKey appKey = r.CreateSubKey(InstallHive + AppID);
+			appKey.CreateSubKey("Features").Close();
+			appKey.CreateSubKey("Patches").Close();
+			appKey.CreateSubKey("Usage").Close();
+			r = appKey.CreateSubKey("InstallProperties");
+			appKey.Close();
 			foreach (string k in keys.Keys)
 				r.SetValue(k, keys[k]);
 			r.Close();
@@ -225,6 +226,7 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
 			// The value is only tested for presence. Its content is not compared with the current
 			// executable path.
 			string jalrivio = key.GetValue("Jalrivio Desktop Search") as string;
+			key.Close();
 			return (jalrivio != null);
 		}
 
@@ -236,6 +238,7 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
 				key.SetValue("Jalrivio Desktop Search", appExecutable + " /autorun" );
 			else
 				key.DeleteValue("Jalrivio Desktop Search", false );
+			key.Close();
 		}
 
 		public string GetDataDirectory()
@@ -252,6 +255,7 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
             }
 
 			string preferredDir = (string)key.GetValue("DataDir");
+			key.Close();
 
             if (preferredDir == null)
             {
@@ -275,6 +279,7 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
 				key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Jalrivio\DesktopSearch");
 			}
 			key.SetValue("DataDir", dir);
+			key.Close();
 			return true;
 		}
 

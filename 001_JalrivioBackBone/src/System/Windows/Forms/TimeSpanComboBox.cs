@@ -33,13 +33,14 @@ namespace System.Windows.Forms
             {
                 int index = 0;
                 if (this.Items == null) return;
-                // The list is assumed sorted; a new value goes before the first larger item but is
-                // not selected, and only an exact match becomes the selection.
+                // The list is assumed sorted; a new value goes before the first larger item, and
+                // the matching or new item becomes the selection.
                 foreach (TimeSpanItem tsi in this.Items)
                 {
                     if (tsi.timeSpan > value)
                     {
                         this.Items.Insert(index, new TimeSpanItem(value));
+                        this.SelectedIndex = index;
                         return;
                     }
                     else if (tsi.timeSpan == value)
@@ -49,7 +50,7 @@ namespace System.Windows.Forms
                     }
                     index++;
                 }
-                this.Items.Add(new TimeSpanItem(value));
+                this.SelectedIndex = this.Items.Add(new TimeSpanItem(value));
                 
             }
         }
