@@ -43,9 +43,11 @@ namespace Jalrivio.VisualizerFrame
             Profiler.StartProc("init visualizers");
 
             this.mainControl = mainControl;
-            // Both lists are cleared so a repeat call replaces the views rather than appending to
-            // them.
+            // Both lists are cleared, and the old tab buttons leave the strip, so a repeat call
+            // replaces the views rather than appending to them.
             this.visualizers.Clear();
+            foreach (TabButton oldButton in this.tabButtons)
+                this.mainStrip.Items.Remove(oldButton);
             this.tabButtons.Clear();
 
             this.visualizers.AddRange(visualizers);

@@ -45,7 +45,7 @@ namespace Jalrivio.VisualizerFrame
 
             this.serverMan = new EmbedServerManager();
             this.statusForm = new StatusForm(mainForm, this.serverMan);
-            this.statusForm.CreateGraphics();
+            this.statusForm.CreateGraphics().Dispose();
             this.statusForm.CreateControl();
 
             // The server manager must be configured before its data directory is handed to the
@@ -172,7 +172,9 @@ namespace Jalrivio.VisualizerFrame
         public void ShowOptions()
         {
             // Both managers are read fresh from disk, so the dialog edits copies; only OK adopts
-            // its client settings.
+            // its client settings. The client settings in memory are saved first, so a renewed
+            // session or a dropped registration is in that copy.
+            this.clientConf.Save();
             Options.OptionsForm frm = new Options.OptionsForm(new ConfigurationManager(this.serverMan.GetCurrentConfigFileName()), new ClientConfigurationManager(this.clientConfigFile));
             if (frm.ShowDialog() == DialogResult.Cancel) return;
             this.clientConf = frm.clientConfig;

@@ -31,8 +31,8 @@ namespace SchemaExport
 
             sb.AppendLine("<table border='1'><tr>");
             var eSchema = schema.Keys.GetEnumerator();
-            // With an empty schema, MoveNext returns false and Current stays null, so the lookup
-            // on line 40 throws.
+            // With an empty schema, MoveNext returns false and Current stays null, so no column
+            // is written.
             eSchema.MoveNext();
             var firstKey = eSchema.Current;
             List<string> keys = new List<string>();
@@ -40,11 +40,12 @@ namespace SchemaExport
             // Column headers come from whichever source enumerates first, so every row shows only
             // that source's keys. A key missing from another source reads as null and leaves an
             // empty cell.
-            foreach (string key in schema[firstKey])
-            {
-                keys.Add(key);
-                sb.Append("<td>" + key + "</td>");
-            }
+            if (firstKey != null)
+                foreach (string key in schema[firstKey])
+                {
+                    keys.Add(key);
+                    sb.Append("<td>" + key + "</td>");
+                }
             sb.AppendLine("</tr>");
             foreach (string source in schema.Keys)
             {

@@ -13,6 +13,7 @@ using Jalrivio.Stubs;
 using Jalrivio.VisualizerFrame;
 using Jalrivio.VisualizerFrame.Managers;
 using Jalrivio.VisualizerFrame.Registration;
+using Jalrivio.VisualizerFrame.ViewResults;
 using Microsoft.Win32;
 using Xunit;
 
@@ -199,6 +200,35 @@ namespace Jalrivio.Tests
             Assert.Equal(client, File.ReadAllText(dataRoot + "conf/Jalrivio.client.xml"));
             Assert.Equal(shippedServerConfig, File.ReadAllText(serverConfig));
             Assert.Equal("on", main.clientConf.clientOptions["shortcut"]);
+        }
+
+        [Fact]
+        public void OptionsKeepTheSettingsInMemoryAndSaveWithNoHotkeyChosen()
+        {
+            main = new MainControl();
+            main.clientConf.clientOptions["ClientSession"] = "renewed & <kept>";
+            main.clientConf.clientOptions.Remove("shortcutkey");
+            OnDialogs(new Dictionary<Type, Action<Form>> {
+                { typeof(VisualizerFrame.Options.OptionsForm), options => Click(options, "btnOk_Click") } },
+                main.ShowOptions);
+
+            Assert.Equal("renewed & <kept>", main.clientConf.clientOptions["ClientSession"]);
+            Assert.Contains("<Option name=\"shortcutkey\" value=\"\" />", File.ReadAllText(dataRoot + "conf/Jalrivio.client.xml"));
+        }
+
+        [Fact]
+        public void EmptyThumbnailViewIgnoresEnterAndAClearedViewFreesItsThumbnails()
+        {
+            ViewThumb view = new ViewThumb();
+            view.SetEventHandler(new ViewEvents());
+            Message msg = new Message();
+            object[] args = { msg, Keys.Return };
+            typeof(ViewThumb).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, args);
+
+            ResultThumbImage thumb = new ResultThumbImage(new System.Drawing.Bitmap(4, 4));
+            view.SetData(new object[] { thumb }, "one");
+            view.Clear();
+            Assert.True(thumb.IsDisposed);
         }
 
         [Fact]

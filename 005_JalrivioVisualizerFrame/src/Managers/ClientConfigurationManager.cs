@@ -86,8 +86,7 @@ namespace Jalrivio.VisualizerFrame.Managers
         }
 
         /// <summary>
-        /// Writes the whole file anew from memory; names and values are inserted without XML
-        /// escaping.
+        /// Writes the whole file anew from memory; names and values are XML-escaped.
         /// </summary>
         public void Save()
         {
@@ -101,7 +100,7 @@ namespace Jalrivio.VisualizerFrame.Managers
             xmlbuilder.AppendLine("\t<Options>");
             foreach (string o in this.clientOptions.Keys)
             {
-                xmlbuilder.AppendLine("\t\t<Option name=\"" + o + "\" value=\"" + this.clientOptions[o] + "\" />");
+                xmlbuilder.AppendLine("\t\t<Option name=\"" + System.Security.SecurityElement.Escape(o) + "\" value=\"" + System.Security.SecurityElement.Escape(this.clientOptions[o]) + "\" />");
             }
             xmlbuilder.AppendLine("\t</Options>");
             xmlbuilder.AppendLine("</ClientConfig>");

@@ -83,7 +83,7 @@ namespace Jalrivio.VisualizerFrame.Options
                 if (OptionControlMapping[key] is TimeSpanComboBox)
                     clientConfig.clientOptions[key] = (OptionControlMapping[key] as TimeSpanComboBox).TimeSpanValue.Ticks.ToString();
                 else if (OptionControlMapping[key] is ComboBox)
-                    clientConfig.clientOptions[key] = (OptionControlMapping[key] as ComboBox).SelectedItem.ToString();
+                    clientConfig.clientOptions[key] = Convert.ToString((OptionControlMapping[key] as ComboBox).SelectedItem);
             }
             // Applies autostart to the platform immediately, using the app's executable path.
             PlatformDispatcher.GetUtils().SetAutoStart(clientConfig.AppExecutable, (OptionControlMapping["autostart"] as CheckBox).Checked);

@@ -165,12 +165,14 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 			retrieverThread.Start();
 		}
 		public void Cancel(){
-			// Canceled is set first, so the worker also stops at its next check.
+			// Canceled is set first, so the worker also stops at its next check. An aborted worker
+			// leaves a partial list, which is dropped so a later Start queries again.
 			Canceled=true;
 			if(retrieverThread!=null){
 				ThreadState s=retrieverThread.ThreadState;
 				if(s==ThreadState.WaitSleepJoin||s==ThreadState.Running){
 					retrieverThread.Abort();
+					Items=null;
 				}
 			}
 		}

@@ -113,16 +113,25 @@ namespace Jalrivio.VisualizerFrame.ViewResults
             int left = 4 + (myWidth - imgWidth) / 2;
             int top = 4 + (myHeight - imgHeight) / 2;
 
-            graph.DrawRectangle(new Pen(Color.Gray), left, top, imgWidth, imgHeight);
+            using (Pen outline = new Pen(Color.Gray))
+                graph.DrawRectangle(outline, left, top, imgWidth, imgHeight);
             graph.DrawImage(Image, left, top, imgWidth, imgHeight);
 
             if (IsActive)
             {
                 // The 4-pixel pen is centred on a rectangle 2 pixels outside the picture, so the
                 // blue frame surrounds the grey outline.
-                graph.DrawRectangle(new Pen(Color.Blue, 4), left - 2, top - 2, imgWidth + 4, imgHeight + 4);
+                using (Pen frame = new Pen(Color.Blue, 4))
+                    graph.DrawRectangle(frame, left - 2, top - 2, imgWidth + 4, imgHeight + 4);
             }
             Profiler.FinishProc();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Image != null)
+                Image.Dispose();
+            base.Dispose(disposing);
         }
 
         protected override void OnResize(EventArgs e)

@@ -182,9 +182,8 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 			else
 				displayedColumns.Add(column.columnKey);
 			
-			// Only the current view is updated here, so views that are not shown keep their
-			// earlier column set.
-			currentView.SetDisplayedColumns(displayedColumns.ToArray());
+			// Every view is updated, so a later switch shows the same column set.
+			SetDisplayedColumns(displayedColumns.ToArray());
 		}
 		#endregion
 

@@ -92,8 +92,6 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 				DataGridView.HitTestInfo hit = HitTest(e.X, e.Y);
 				if (hit.RowIndex >= 0)
 					Rows[hit.RowIndex].Selected = true;
-
-				base.OnMouseMove(e);
 			}
 			base.OnMouseMove(e);
 		}

@@ -109,10 +109,10 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 			if (keyData == Keys.Up) { this.ActiveImageIndex -= this.FlowLineLength(); return true; }
 			if (keyData == Keys.Down) { this.ActiveImageIndex += this.FlowLineLength(); return true; }
 
-			// Unlike the other keys, Apps falls through to the base handler, and it is not reached
-			// when there are no images, because ActiveImage is null then.
-			if (keyData == Keys.Apps) { viewEvents.itemContextMenu(new NameValueCollection[] { this.ActiveImage.objData }, this.ActiveImage.PointToScreen(new Point(10, 10))); }
-			if (keyData == Keys.Return) { viewEvents.itemLaunched(this.ActiveImage.objData); return true; }
+			// Unlike the other keys, Apps falls through to the base handler. With no images,
+			// ActiveImage is null, and Apps and Return do nothing here.
+			if (keyData == Keys.Apps && this.ActiveImage != null) { viewEvents.itemContextMenu(new NameValueCollection[] { this.ActiveImage.objData }, this.ActiveImage.PointToScreen(new Point(10, 10))); }
+			if (keyData == Keys.Return && this.ActiveImage != null) { viewEvents.itemLaunched(this.ActiveImage.objData); return true; }
 			if (keyData == Keys.Tab) { viewEvents.viewUnfocus(); return true; }
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
@@ -140,6 +140,9 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 		}
 		public void Clear()
 		{
+			// Thumbnails are disposed with their bitmaps; disposing also takes them off the panel.
+			for (int i = this.ffPanel.Controls.Count - 1; i >= 0; i--)
+				this.ffPanel.Controls[i].Dispose();
 			this.ffPanel.Controls.Clear();
 		}
 		public Control GetControl()
@@ -174,7 +177,7 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 			{
 				if (!listItems.Contains(this.ffPanel.Controls[i]))	//Not really an incremental update...
 				{
-					ffPanel.Controls.RemoveAt(i);
+					ffPanel.Controls[i].Dispose();	// also removes it from the panel
 					i--;
 				}
 			}
@@ -237,7 +240,10 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 
 			// 8-bit indexed images are dropped, so those results show no thumbnail.
 			if (toAppend.PixelFormat == PixelFormat.Format8bppIndexed)
+			{
+				toAppend.Dispose();
 				return null;	//Workaround for GDI+ image bug
+			}
 
 			ResultThumbImage rThumb = new ResultThumbImage(toAppend);
 			rThumb.objData = objData;

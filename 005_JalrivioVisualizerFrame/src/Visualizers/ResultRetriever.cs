@@ -162,7 +162,10 @@ namespace Jalrivio.VisualizerFrame.Visualizers
         /// </summary>
         public void Refresh()
         {
-            // Clearing Items forces Start down the retrieval path.
+            // Clearing Items forces Start down the retrieval path; a worker still filling them
+            // keeps them and shows its results.
+            if (retrieverThread != null && retrieverThread.IsAlive)
+                return;
             Items = null;
             Start();
         }

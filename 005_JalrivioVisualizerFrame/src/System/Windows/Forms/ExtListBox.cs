@@ -110,13 +110,13 @@ namespace System.Windows.Forms
             // unfocused list is painted as normal.
             if ((e.State & DrawItemState.Focus) == 0)
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Window), e.Bounds);
-                e.Graphics.DrawString(drawText, parentListBox.Font, new SolidBrush(SystemColors.WindowText), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Window, e.Bounds);
+                e.Graphics.DrawString(drawText, parentListBox.Font, SystemBrushes.WindowText, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
-                e.Graphics.DrawString(drawText, parentListBox.Font, new SolidBrush(SystemColors.HighlightText), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
+                e.Graphics.DrawString(drawText, parentListBox.Font, SystemBrushes.HighlightText, e.Bounds);
             }
         }
 
@@ -157,18 +157,18 @@ namespace System.Windows.Forms
             string drawText = this.Text;
             if ((e.State & DrawItemState.Focus) == 0)
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Window), e.Bounds);
-                e.Graphics.DrawString(drawText, this.Font, new SolidBrush(SystemColors.WindowText), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Window, e.Bounds);
+                e.Graphics.DrawString(drawText, this.Font, SystemBrushes.WindowText, e.Bounds);
                 // The rule uses the text colour, so it is visible on the window background.
-                e.Graphics.DrawLine(new Pen(new SolidBrush(SystemColors.WindowText)), new Point(e.Bounds.X, e.Bounds.Y + e.Bounds.Height - 2), new Point(e.Bounds.X + e.Bounds.Width, e.Bounds.Y + e.Bounds.Height - 2));
+                e.Graphics.DrawLine(SystemPens.WindowText, new Point(e.Bounds.X, e.Bounds.Y + e.Bounds.Height - 2), new Point(e.Bounds.X + e.Bounds.Width, e.Bounds.Y + e.Bounds.Height - 2));
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight), e.Bounds);
-                e.Graphics.DrawString(drawText, this.Font, new SolidBrush(SystemColors.HighlightText), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
+                e.Graphics.DrawString(drawText, this.Font, SystemBrushes.HighlightText, e.Bounds);
                 // On the highlight background the rule is drawn in the window colour to contrast
                 // with it.
-                e.Graphics.DrawLine(new Pen(new SolidBrush(SystemColors.Window)), new Point(e.Bounds.X, e.Bounds.Y + e.Bounds.Height - 2), new Point(e.Bounds.X + e.Bounds.Width, e.Bounds.Y + e.Bounds.Height - 2));
+                e.Graphics.DrawLine(SystemPens.Window, new Point(e.Bounds.X, e.Bounds.Y + e.Bounds.Height - 2), new Point(e.Bounds.X + e.Bounds.Width, e.Bounds.Y + e.Bounds.Height - 2));
             }
         }
     }
