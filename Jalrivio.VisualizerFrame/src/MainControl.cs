@@ -57,10 +57,8 @@ namespace Jalrivio.VisualizerFrame
             ApplicationVersion appv = VersionControl.GetCurrentVersion("beta", typeof(BackBone.BackBone).Assembly);
             appv.regemail = this.clientConf.clientOptions["RegEmail"];
             appv.regcode = this.clientConf.clientOptions["RegCode"];
-            ApplicationVersion thisVersion = appv;
             // Interval in seconds: 2 * 3600 = 7200.
             int checkInterval = 2 * 3600; // 2 hr.
-            string clientSession = clientSid;
             Jalrivio.ProductServices.UpdateService.UpdateAvailable updateAvailable = delegate(ApplicationVersion nextVersion)
             {
                 Jalrivio.ProductServices.UpdateService.UpdateAvailable invoker = this.mainForm.TriggerUpdate;
@@ -84,7 +82,7 @@ namespace Jalrivio.VisualizerFrame
                     this.mainForm.Invoke(invoker);
                 }
             };
-            Jalrivio.ProductServices.UpdateService upd = new Jalrivio.ProductServices.UpdateService(thisVersion, checkInterval, clientSession, updateAvailable, updateSession, registerState);
+            Jalrivio.ProductServices.UpdateService upd = new Jalrivio.ProductServices.UpdateService(appv, checkInterval, clientSid, updateAvailable, updateSession, registerState);
             
             this.localSettings = new InternalStateManager(System.IO.Path.Combine(this.serverMan.GetAppDataDirectory(), "localsettings.sqlite"));
 

@@ -38,8 +38,6 @@ namespace Jalrivio.BackBone.Input
             if (filename.EndsWith("\\"))
                 filename = filename.Substring(0, filename.Length - 1);
 
-            var drivelabel = filename[0].ToString();            
-
             FileSystemInfo fileinfo;
             if(!isdir)
                 fileinfo = new FileInfo(filename);
@@ -311,8 +309,6 @@ namespace Jalrivio.BackBone.Input
 
             // Gathers info about dir itself
             NameValueCollection dirObject = this.FileToObject(taskString, true);         
-
-            string s = dirObject.HumanReadableNameValueCollection();
 
             // A null date means the directory was never scanned, so every file is new and no
             // stored rows need merging.

@@ -58,8 +58,6 @@ namespace Jalrivio.BackBone.Input {
             nvc["service"] = "cp";
             nvc["source"] = this.GetAppIdentifier();
 
-            string nv = nvc["source"];
-
             byte[] response = wc.UploadValues(authURL, "POST", nvc);
 
             string resstr = Encoding.ASCII.GetString(response);
@@ -83,8 +81,6 @@ namespace Jalrivio.BackBone.Input {
         }
 
         public NameValueCollection[] GetContacts(string email, string password) {
-
-            NameValueCollection toret = new NameValueCollection();
 
             string auth = ClientLogin(email,password);              
 

@@ -197,8 +197,7 @@ namespace Jalrivio.BackBone.Utils
                     command.CommandText = "insert into " + table + " (" + ins_valueNames + ") values (" + ins_values + ")";
                     foreach (string rKey in valueKeys)
                     {
-                        string valuekey = rKey;
-                        command.Parameters.AddWithValue(valuekey, rRow[valuekey]);
+                        command.Parameters.AddWithValue(rKey, rRow[rKey]);
                     }
                     rowsUpdated = command.ExecuteNonQuery();
                     // Each statement must insert exactly one row, or an exception is thrown and

@@ -78,8 +78,8 @@ namespace Jalrivio.VisualizerFrame.Managers
             foreach (object o in xmlNodes)
             {
                 XmlNode node = (XmlNode)o;
-                string pa = (string)node.Attributes["name"].Value;
-                string pv = (string)node.Attributes["value"].Value;
+                string pa = node.Attributes["name"].Value;
+                string pv = node.Attributes["value"].Value;
                 // Later Option elements with the same name overwrite earlier ones.
                 this.clientOptions[pa] = pv;
             }

@@ -241,7 +241,6 @@ namespace System.Windows.Forms
 
         public override void DrawItem(DrawItemEventArgs e)
         {
-            string drawText = this.Text;
             if ((e.State & DrawItemState.Focus) == 0)
             {
                 e.Graphics.FillRectangle(new SolidBrush(SystemColors.Window), e.Bounds);
