@@ -84,10 +84,10 @@ namespace Jalrivio.BackBone.Managers {
 
             // Local time is used, so the stored seconds follow the machine's time zone and not
             // UTC.
-            var despan = (DateTime.Now - new DateTime(1970, 1, 1, 0,0,0));
-            var des = ((int)(despan.TotalSeconds)).ToString();
+            var sinceEpoch = (DateTime.Now - new DateTime(1970, 1, 1, 0,0,0));
+            var seconds = ((int)(sinceEpoch.TotalSeconds)).ToString();
 
-            insrow["value"] = des;
+            insrow["value"] = seconds;
 
             insrows.Add(insrow);
             // The table is rewritten whole, so modules with no callback lose their earlier stored

@@ -65,24 +65,24 @@ namespace Jalrivio.BackBone.Managers
             lock (taskList)
             {
                 // check for existing task.
-                TaskDescriptor parameter = taskList.Find(delegate(TaskDescriptor tp)
+                TaskDescriptor task = taskList.Find(delegate(TaskDescriptor tp)
                 {
                     return tp.module == taskModule &&
                         tp.taskString == taskString &&
                         tp.sourceID == sourceID;
                 });
                 // only non-existing ones.
-                if (parameter != null) return;
+                if (task != null) return;
 
-                // add new parameter to queue.
-                parameter = new TaskDescriptor()
+                // add new task to queue.
+                task = new TaskDescriptor()
                 {
                     id = id,
                     sourceID = sourceID,
                     module = taskModule,
                     taskString = taskString
                 };
-                taskList.Add(parameter);
+                taskList.Add(task);
 
                 // add or increment source counter.
                 if (sourceCounter.ContainsKey(sourceID))

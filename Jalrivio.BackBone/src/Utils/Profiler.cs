@@ -29,7 +29,7 @@ namespace Jalrivio.BackBone.Utils
         /// <summary> 
         /// Gets the frequency of the timer as reported by the Windows API. 
         /// </summary> 
-        private static long GetFreqency()
+        private static long GetFrequency()
         {
             long freq;
             // Get the clock frequency
@@ -47,7 +47,7 @@ namespace Jalrivio.BackBone.Utils
         /// The actual clock frequency (ticks per second), used for 
         /// high-accuracy timing. 
         /// </summary> 
-        private static long frequency = GetFreqency();
+        private static long frequency = GetFrequency();
 
         private class ProcInfo
         {

@@ -11,7 +11,7 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 	/// Runs one query on a worker thread. It builds the schema from the first raw row, turns each
 	/// row into an item with FormatObject, and hands the items to the target on its UI thread.
 	/// </summary>
-	public abstract class BaseRetriver
+	public abstract class BaseRetriever
 	{
 		private delegate void VoidDelegate();
 		
@@ -34,7 +34,7 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 		internal IconProvider cbIconProvider = null;
 		
 		
-		public BaseRetriver(IQuery queryEngine, IRetrieveTarget rvResults, string query, string resTitle, string[] priorKeys)
+		public BaseRetriever(IQuery queryEngine, IRetrieveTarget rvResults, string query, string resTitle, string[] priorKeys)
 		{
 			this.queryEngine=queryEngine;
 			this.rvResults=rvResults;
@@ -181,7 +181,7 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 	/// <summary>
 	/// Uses each raw collection unchanged as the item.
 	/// </summary>
-	public class SimpleRetriever: BaseRetriver{
+	public class SimpleRetriever: BaseRetriever{
 		public override object FormatObject(NameValueCollection nvc){
 			return nvc;
 		}

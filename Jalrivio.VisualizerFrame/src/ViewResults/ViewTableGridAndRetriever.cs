@@ -100,7 +100,7 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 	#endregion
 
 	#region Result Retreival
-	public class ViewTableRetriever : BaseRetriver
+	public class ViewTableRetriever : BaseRetriever
 	{
 		//Map of stored object:
 		//0: Image icon

@@ -214,7 +214,7 @@ namespace Jalrivio.VisualizerFrame.ViewResults
 	#endregion
 
 	#region Thumbnail Retreival
-	public class ViewThumbRetriever : BaseRetriver
+	public class ViewThumbRetriever : BaseRetriever
 	{
 		//Add an image from the specified filename and data element to the internal documents collection
 		private ResultThumbImage AddImage(String filename, NameValueCollection objData)
