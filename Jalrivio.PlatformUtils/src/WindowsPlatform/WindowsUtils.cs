@@ -206,14 +206,14 @@ namespace Jalrivio.PlatformUtils.WindowsPlatform
 
 		public TimeSpan GetIdleTime()
 		{
-			 LASTINPUTINFO LastInPut = new LASTINPUTINFO();
+			 LASTINPUTINFO lastInput = new LASTINPUTINFO();
 			 // cbSize must be set to the struct size before the call, as GetLastInputInfo
 			 // requires.
-			 LastInPut.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(LastInPut);
-             User32.GetLastInputInfo(ref LastInPut);
+			 lastInput.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(lastInput);
+             User32.GetLastInputInfo(ref lastInput);
 
 			// Difference in milliseconds
-			uint IdleTime = ((uint)Environment.TickCount - LastInPut.dwTime);
+			uint IdleTime = ((uint)Environment.TickCount - lastInput.dwTime);
 			// convert from milliseconds to TimeSpan
 			TimeSpan idle = TimeSpan.FromMilliseconds(IdleTime);
 			return idle;
